@@ -20,6 +20,11 @@ public class PlayerRecorder : ScriptableObject {
 		}
 	}
 
+	// Registers itself when created, so the renderer can find it.
+	void OnEnable () {
+		_instance = this;
+	}
+
 	public void Restart () {
 		if (armed) {
 			// Sentinel far from any real position so the first point is always recorded.

@@ -85,9 +85,8 @@ public class PlayerRecorderRenderer : MonoBehaviour {
 		GL.Begin( GL.LINES );
 		GL.Color(Color.white);
 		int sanity = 0;
-		// Walks newest to oldest; stops at i>1, so the segment from point 0 to point 1 is never
-		// drawn.
-		for (int i=drawPath.Count-1; i>1; i--) {
+		// Walks newest to oldest, down to the segment from point 1 to point 0.
+		for (int i=drawPath.Count-1; i>0; i--) {
 			GL.Vertex(drawPath[i]);
 			GL.Vertex(drawPath[i-1]);
 			// While playing, at most about 201 segments are drawn; in edit mode the whole stored

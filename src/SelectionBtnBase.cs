@@ -38,7 +38,7 @@ public class SelectionBtnBase : MonoBehaviour
     private bool selected;
 
     /// <summary>
-    /// The lockedReason argument is ignored; the lock text is set to an empty string here.
+    /// A locked item shows lockedReason on its lock text.
     /// </summary>
     public virtual void Init(string label, Sprite thumb, bool locked = false, string lockedReason = "")
     {
@@ -57,7 +57,7 @@ public class SelectionBtnBase : MonoBehaviour
 
         t = 1.0f;
 
-        SetLocked(locked, "");
+        SetLocked(locked, lockedReason);
     }
 
     public virtual void SetSelected(bool selected)

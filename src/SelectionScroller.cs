@@ -177,12 +177,12 @@ public class SelectionScroller : MonoBehaviour
 
         if (oldIdx != selectedItem)
         {
-            // Scroll-driven selection passes the scroller index, while clicks pass srcPartIdx.
+            // Scroll-driven selection passes srcPartIdx, as clicks do.
             parentMenu.ScrollerHoverItemChanged(itemList[selectedItem].srcPartIdx);
             if (selectOnScroll)
             {
                 OnUpdateSelection(selectedItem);
-                parentMenu.ScrollerItemSelected(selectedItem, false);
+                parentMenu.ScrollerItemSelected(itemList[selectedItem].srcPartIdx, false);
             }
         }
 

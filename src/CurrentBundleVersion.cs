@@ -1,0 +1,3 @@
+public static class CurrentBundleVersion {
+	public const string version = "1.0.0";
+}

@@ -1,0 +1,6 @@
+public enum LevelStatus {
+	READY,
+	RACING,
+	FAILED,
+	FINISHED
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class Options {
+	public int skinIdx;
+	public bool isPracticeMode;
+	public bool firstPlay;
+}

@@ -1,0 +1,5 @@
+public enum ParticleParam {
+	STOP,
+	PLAY,
+	CLEAR
+}
