@@ -14,8 +14,7 @@ namespace UnityEngine
 
         public static void NewScene()
         {
-            foreach (var go in objects) go.destroyed = true;
-            objects.Clear();
+            foreach (var go in objects.ToList()) go.Destroy();
             Time.time = 0;
         }
 
