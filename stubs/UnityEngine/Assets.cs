@@ -92,13 +92,12 @@ namespace UnityEngine
         public const int LINES = 1;
         public static List<Vector3> vertices = new List<Vector3>();
         static List<Vector3> drawing;
-        public static Color color;
 
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void MultMatrix(Matrix4x4 m) { }
         public static void Begin(int mode) => drawing = new List<Vector3>();
-        public static void Color(Color c) => color = c;
+        public static void Color(Color c) { }
         public static void Vertex(Vector3 v) => drawing.Add(v);
         public static void End() => vertices = drawing;
     }
