@@ -77,10 +77,10 @@ public static class OpeningScene
             {
                 if (shown[i] == menus[i].gameObject.activeSelf) continue;
                 shown[i] = !shown[i];
-                Console.WriteLine($"{Time.time,5:F2} s  {menus[i].name} {(shown[i] ? "shows" : "hides")} (music at {now:F2} s)");
+                Console.WriteLine($"{Time.time,5:F2} s  {menus[i].name} {(shown[i] ? "shows" : "hides")} (music at {music:F2} s)");
                 if (menus[i] == stats && shown[i]) Console.WriteLine("         " + stats.statsText.text.Replace("\n", "\n         "));
             }
-            if (Math.Abs(now - music - dt) > 0.01f) Console.WriteLine($"{Time.time,5:F2} s  music jumps to {now:F2} s");
+            if (Math.Abs(now - music - dt) > 0.01f) Console.WriteLine($"{Time.time,5:F2} s  music jumps from {music:F2} s to {now - dt:F2} s");
             music = now;
         }
     }

@@ -63,12 +63,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject go) return Copy(go, go.transform.parent) as T;
+            if (original is GameObject go) return Copy(go, null) as T;
             var c = original as Component;
-            return Copy(c.gameObject, c.transform.parent).components[c.gameObject.components.IndexOf(c)] as T;
+            return Copy(c.gameObject, null).components[c.gameObject.components.IndexOf(c)] as T;
         }
 
-        // Copies a GameObject with its children and components; fields keep the references they hold.
+        // Copies a GameObject with its children and components, at the scene's root as Unity does; fields keep the references they hold.
         static GameObject Copy(GameObject src, Transform parent, bool root = true)
         {
             var go = (GameObject)src.MemberwiseClone();
@@ -326,7 +326,7 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
