@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +28,7 @@ public class OnlineDBTests : SceneTest
 
     // One test: the proxy setting is read once per process.
     [Fact]
-    public void QueryReachesTheServerThroughTheProxyAndAFailureGivesNull()
+    public async Task QueryReachesTheServerThroughTheProxyAndAFailureGivesNull()
     {
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
@@ -39,7 +40,7 @@ public class OnlineDBTests : SceneTest
 
         Assert.Equal("type=scores\nscore=120\nversion=" + CurrentBundleVersion.version + "\nplatform=LinuxPlayer\ndevice=" +
             SystemInfo.deviceModel, Query("scores"));
-        server.StopAsync().Wait();
+        await server.StopAsync();
         Assert.Null(Query("scores"));
     }
 
