@@ -55,18 +55,10 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj is GameObject go) go.Destroy();
-            else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
-        }
+        public static void DestroyImmediate(GameObject obj) => obj.Destroy();
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go) return Copy(go, null) as T;
-            var c = original as Component;
-            return Copy(c.gameObject, null).components[c.gameObject.components.IndexOf(c)] as T;
-        }
+        public static T Instantiate<T>(T original) where T : Component =>
+            Copy(original.gameObject, null).components[original.gameObject.components.IndexOf(original)] as T;
 
         // Copies a GameObject with its children and components, at the scene's root as Unity does; fields keep the references they hold.
         static GameObject Copy(GameObject src, Transform parent, bool root = true)
