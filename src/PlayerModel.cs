@@ -89,7 +89,9 @@ public class PlayerModel : MonoBehaviour {
 		if (tintAmount.active) {
 			Color colorToSet = Color.Lerp(oldColorMultiply, colorMultiply, tintAmount.GetValue());
 			defaultSkinInst.SetColor(colorPropId, colorToSet);
-			waterSkinInst.SetColor(colorPropId, colorToSet);
+			if (waterSkinInst != null) {
+				waterSkinInst.SetColor(colorPropId, colorToSet);
+			}
 		}
 	}
 
@@ -97,7 +99,9 @@ public class PlayerModel : MonoBehaviour {
 		oldColorMultiply = Color.white;
 		colorMultiply = Color.white;
 		defaultSkinInst.SetColor(colorPropId, colorMultiply);
-		waterSkinInst.SetColor(colorPropId, colorMultiply);
+		if (waterSkinInst != null) {
+			waterSkinInst.SetColor(colorPropId, colorMultiply);
+		}
 		tintAmount.SetValue(0f);
 	}
 
@@ -163,7 +167,7 @@ public class PlayerModel : MonoBehaviour {
 			}
 			for (int i=0; i<attachments.Length; i++) {
 				int index = attachments[i];
-				if (index >= 0 && index < attachedObjs.Length) {
+				if (index >= 0 && index < attachedObjs.Length && attachedObjs[index] != null) {
 					attachedObjs[index].SetActive(true);
 					if (overrideMaterial) {
 						Renderer rend = attachedObjs[index].GetComponent<Renderer>();

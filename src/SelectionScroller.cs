@@ -146,9 +146,8 @@ public class SelectionScroller : MonoBehaviour
     {
         startPosX = (horizontalStep) * targetIdx;
         targetPosX = (horizontalStep) * targetIdx;
-        // Jumps with no animation. A single item makes scrollerWidth zero, so the normalized
-        // position becomes NaN.
-        scrollView.horizontalNormalizedPosition = targetPosX / scrollerWidth;
+        // Jumps with no animation. A single item leaves nothing to scroll, so it stays at 0.
+        scrollView.horizontalNormalizedPosition = scrollerWidth > 0 ? targetPosX / scrollerWidth : 0;
         autoScrollTime = -1.0f;
         selectedItem = targetIdx;
     }

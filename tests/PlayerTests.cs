@@ -89,6 +89,13 @@ public class PlayerTests : SceneTest
         Assert.Equal(Color.white, body.sharedMaterial.GetColor(colorId));
         model.Hide();
         Assert.False(model.gameObject.activeSelf);
+
+        var noSwim = Add<PlayerModel>("NoSwimMat", model);
+        (noSwim.defaultMat, noSwim.attachedObjs) = (model.defaultMat, new GameObject[0]);
+        model.Show();
+        noSwim.SetTintOverride(new Color(1, 0, 0));
+        Run(0.5f);
+        noSwim.ResetColor();
     }
 
     [Fact]
