@@ -61,8 +61,9 @@ namespace UnityEngine
             Copy(original.gameObject, null).components[original.gameObject.components.IndexOf(original)] as T;
 
         // Copies a GameObject with its children and components, at the scene's root as Unity does; fields keep the references they hold.
-        static GameObject Copy(GameObject src, Transform parent, bool root = true)
+        static GameObject Copy(GameObject src, Transform parent)
         {
+            bool root = parent == null;
             var go = (GameObject)src.MemberwiseClone();
             go.components = new List<Component>();
             go.active = !root && src.active;
@@ -77,7 +78,7 @@ namespace UnityEngine
             }
             go.transform.parentT = parent;
             parent?.children.Add(go.transform);
-            foreach (var child in src.transform.children) Copy(child.gameObject, go.transform, false);
+            foreach (var child in src.transform.children) Copy(child.gameObject, go.transform);
             if (root) go.SetActive(src.active);
             return go;
         }
