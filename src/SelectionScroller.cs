@@ -66,14 +66,12 @@ public class SelectionScroller : MonoBehaviour
 
         itemList.Add(btn);
 
-        // A copy of the index is made so each listener keeps its own value.
-        int clickIdx = idx;
         var button = btn.GetComponent<Button>();
         if (button)
         {
             button.onClick.AddListener(() =>
             {
-                OnItemClick(clickIdx, true);
+                OnItemClick(idx, true);
             });
         }
     }
@@ -122,10 +120,8 @@ public class SelectionScroller : MonoBehaviour
     /// </summary>
     public void ScrollToItem(int targetIdx)
     {
-        var e = scrollView.horizontalNormalizedPosition * scrollerWidth;
-
-        startPosX = e;
-        targetPosX = (horizontalStep) * targetIdx;
+        startPosX = scrollView.horizontalNormalizedPosition * scrollerWidth;
+        targetPosX = horizontalStep * targetIdx;
 
         if (startPosX != targetPosX)
         {
@@ -144,8 +140,8 @@ public class SelectionScroller : MonoBehaviour
 
     public void SetScrollPosition(int targetIdx)
     {
-        startPosX = (horizontalStep) * targetIdx;
-        targetPosX = (horizontalStep) * targetIdx;
+        startPosX = horizontalStep * targetIdx;
+        targetPosX = horizontalStep * targetIdx;
         // Jumps with no animation. A single item leaves nothing to scroll, so it stays at 0.
         scrollView.horizontalNormalizedPosition = scrollerWidth > 0 ? targetPosX / scrollerWidth : 0;
         autoScrollTime = -1.0f;
@@ -171,7 +167,7 @@ public class SelectionScroller : MonoBehaviour
         var fPos = scrollView.horizontalNormalizedPosition * scrollerWidth;
         // Takes the selection from the scroll position to the nearest step, whether the user
         // dragged or the scroller animated.
-        selectedItem = Mathf.RoundToInt((fPos) / horizontalStep);
+        selectedItem = Mathf.RoundToInt(fPos / horizontalStep);
         selectedItem = Mathf.Clamp(selectedItem, 0, itemList.Count - 1);
 
         if (oldIdx != selectedItem)
