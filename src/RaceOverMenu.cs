@@ -116,9 +116,8 @@ public class RaceOverMenu : MonoBehaviour
         for (int i = 0; i < numStars; i++)
         {
             Image img = stars[i].GetComponent<Image>();
-            RectTransform r = stars[i].GetComponent<RectTransform>();            
             img.sprite = filledStar;
-            var fxPos = r.position;
+            var fxPos = stars[i].GetComponent<RectTransform>().position;
             game.particleMgr.SpawnFX(starShowFX, fxPos, ref lastFXTime);
 
             if (!game.levelMgr.disableStarSequenceSounds)
