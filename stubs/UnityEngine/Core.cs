@@ -70,11 +70,11 @@ namespace UnityEngine
             Engine.objects.Add(go);
             foreach (var c in src.components)
             {
-                var k = (Component)c.MemberwiseClone();
-                k.gameObject = go;
-                k.Reset();
-                go.components.Add(k);
-                if (c == src.transform) go.transform = (Transform)k;
+                var copy = (Component)c.MemberwiseClone();
+                copy.gameObject = go;
+                copy.Reset();
+                go.components.Add(copy);
+                if (c == src.transform) go.transform = (Transform)copy;
             }
             go.transform.parentT = parent;
             parent?.children.Add(go.transform);
